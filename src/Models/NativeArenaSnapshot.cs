@@ -21,3 +21,9 @@ public sealed class NativeArenaSnapshot
     [JsonPropertyName("offers")]
     public List<NativeArenaOffer> Offers { get; init; } = [];
 }
+
+public sealed class NativeArenaGame
+{
+    [JsonPropertyName("game_id")]
+    public string GameId { get; init; } = string.Empty;
+}
